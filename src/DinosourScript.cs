@@ -25,7 +25,7 @@ public class DinosourScript : MonoBehaviour {
 				dir = transform.TransformDirection(Vector3.right);	
 			}
 			// Four units per second, independent of frame rate.
-			transform.Translate(dir * Time.deltaTime * 4);
+			transform.Translate(dir * Time.deltaTime * 4, Space.World);
 		}
 	}
 	
@@ -40,9 +40,9 @@ public class DinosourScript : MonoBehaviour {
 				animation.Play("bite");	
 			}
 			
-			// Each player collision starts its own timer, so an earlier timer can restart the walk
-			// before the latest hit's three seconds have passed.
-			StartCoroutine(ToggleHit());
+			// Each player collision restarts the three seconds.
+			StopCoroutine("ToggleHit");
+			StartCoroutine("ToggleHit");
 			GoatController.SharedController().Hit(gameObject, false);
 		}
 	}

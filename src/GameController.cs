@@ -366,6 +366,7 @@ public class GameController : MonoBehaviour {
 		// call.
 		if (totalHydrants == 20) {
 			GoatController.SharedController().rainEffect.SetActive(true);
+			StartCoroutine(HideRain());
 		}
 		
 		if (Controller.SharedController()) {
@@ -737,7 +738,7 @@ public class GameController : MonoBehaviour {
 		explosionEffect.transform.position = obj.transform.position;
 		explosionEffect.SetActive(true);
 		// The effect hides after three seconds and the touched object is destroyed after one.
-		StartCoroutine(RemoveExplosion(3.0f));
+		StartCoroutine("RemoveExplosion", 3.0f);
 		StartCoroutine(RemoveExplosive(obj, 1.0f));
 	}
 	

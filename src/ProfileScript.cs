@@ -75,14 +75,13 @@ public class ProfileScript : MonoBehaviour
 
 	void PlayAnim(string animName)
 	{
-		// Stopping by name only halts coroutines started by name; the one started below is passed
-		// as an IEnumerator, so earlier idle returns keep running.
+		// Stopping by name halts the earlier idle return, which was started by name below.
 		StopCoroutine("ReturnToIdle");
 		goatAnim.Stop();
 		goatAnim.Play(animName);
 		// Plays idle once the chosen clip's length has passed; GetClip needs a clip of that name
 		// or this call fails.
-		StartCoroutine(ReturnToIdle(goatAnim.GetClip(animName).length));
+		StartCoroutine("ReturnToIdle", goatAnim.GetClip(animName).length);
 	}
 
 	IEnumerator ReturnToIdle(float delay)

@@ -271,13 +271,12 @@ public class SoundManager : MonoBehaviour
 
 	void PlayRandomSound()
 	{
-		// The stored index goes 0 on a new save, then stays at 1, so goatSounds needs at least two
-		// entries.
+		// The stored index alternates between 1 and 0, so goatSounds needs at least two entries.
 		int soundIndex = PlayerPrefs.GetInt("RandomSoundKey");
 		soundIndex++;
 		if (soundIndex > 1)
 		{
-			soundIndex = 1;
+			soundIndex = 0;
 		}
 		PlayerPrefs.SetInt("RandomSoundKey", soundIndex);
 		PlayerPrefs.Save();

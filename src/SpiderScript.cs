@@ -18,9 +18,8 @@ public class SpiderScript : MonoBehaviour
 	{
 		if (!isHit)
 		{
-			// Translate uses local space by default while transform.forward is a world direction,
-			// so the path follows their mix.
-			transform.Translate(-transform.forward * Time.deltaTime * 4f);
+			// transform.forward is a world direction, so it is translated in world space.
+			transform.Translate(-transform.forward * Time.deltaTime * 4f, Space.World);
 		}
 	}
 
@@ -33,7 +32,8 @@ public class SpiderScript : MonoBehaviour
 
 			animation.Stop();
 			animation.Play("attack");
-			StartCoroutine(ToggleHit());
+			StopCoroutine("ToggleHit");
+			StartCoroutine("ToggleHit");
 
 			// Each touch is reported, since no flag blocks repeat hits during the attack.
 			GoatController.SharedController().Hit(gameObject, false);
