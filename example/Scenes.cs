@@ -118,11 +118,11 @@ public static class Scenes {
 		GameObject glider = Prop("Plane2", -20, 5, 0);
 		glider.AddComponent<hoMove>().waypoints = new[] { new Vector3(-20, 5, 20) };
 
-		GameObject plane = Body("Plane", 0, 10, 40);
+		GameObject plane = Body("Plane", 0, 4, 6);
 		plane.collider.isTrigger = true;
 		plane.rigidbody.useGravity = false;
 		hoMove path = plane.AddComponent<hoMove>();
-		path.waypoints = new[] { new Vector3(30, 10, 40), new Vector3(0, 10, 40) };
+		path.waypoints = new[] { new Vector3(30, 4, 6), new Vector3(0, 4, 6) };
 		plane.AddComponent<PlaneScript>();
 
 		Creature("Dinosour1", -40, 0).AddComponent<DinosourScript>().type = DinosourScript.DinosourType.kDinosour1;

@@ -241,10 +241,10 @@ public class JobTests : HostTest {
 	[Fact]
 	public void PlanesFlyAndComeBackAfterATouch() {
 		Do("play", "wait 1.1");
-		Vector3 start = new Vector3(0, 10, 40);
+		Vector3 start = new Vector3(0, 4, 6);
 		Assert.True(Find("Plane").transform.position.x > 0);
 		Do("touch Plane", "wait 1");
-		Assert.True(Find("Plane").transform.position.y < 10);
+		Assert.True(Find("Plane").transform.position.z > 8);
 		Do("wait 4");
 		Assert.True((Find("Plane").transform.position - start).magnitude < 0.2f);
 		Do("wait 1");
