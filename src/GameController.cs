@@ -89,7 +89,7 @@ public class GameController : MonoBehaviour {
 			int energy = Controller.SharedController().GetEnergyCount();
 			float factor = energy / 8.0f;
 			
-			int mNumber = (int)Controller.SharedController().missionNumber;
+			int mNumber = Controller.SharedController().missionNumber;
 			string mName = string.Empty;
 			
 			if (Controller.SharedController().envNumber == 1 ||
@@ -422,10 +422,7 @@ public class GameController : MonoBehaviour {
 	}
 	
 	private IEnumerator RemoveLoadingLabel() {
-		
-		float waitTime = 7.0f;
-		
-		yield return new WaitForSeconds(waitTime);
+		yield return new WaitForSeconds(7.0f);
 		if (loadingLabel.gameObject.activeSelf) {
 			loadingLabel.gameObject.SetActive(false);	
 		}
@@ -587,8 +584,8 @@ public class GameController : MonoBehaviour {
 			gameObject.GetComponent<AudioSource>().mute = false;
 			gameObject.GetComponent<AudioSource>().Play();
 		}
-		int mNumber = (int)Controller.SharedController().missionNumber;
-		int eNumber = (int)Controller.SharedController().envNumber;
+		int mNumber = Controller.SharedController().missionNumber;
+		int eNumber = Controller.SharedController().envNumber;
 		
 		// Unlocks the next mission before anything else runs.
 		Controller.SharedController().UnlockMission(mNumber+1);

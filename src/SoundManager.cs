@@ -281,8 +281,7 @@ public class SoundManager : MonoBehaviour
 		PlayerPrefs.SetInt("RandomSoundKey", soundIndex);
 		PlayerPrefs.Save();
 
-		AudioClip clip = goatSounds[soundIndex];
-		effectsSource.clip = clip;
+		effectsSource.clip = goatSounds[soundIndex];
 		effectsSource.Play();
 	}
 
