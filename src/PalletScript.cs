@@ -78,7 +78,6 @@ public class PalletScript : MonoBehaviour
 				shouldMove = false;
 				moveUp = false;
 				standTime = 0f;
-				shouldMove = false;
 			}
 			else
 			{
